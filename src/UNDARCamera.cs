@@ -1,0 +1,16 @@
+using UnityEngine;
+
+
+/// <summary>
+/// This component has no behaviour of its own.
+/// </summary>
+public class UNDARCamera : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}

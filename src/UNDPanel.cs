@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+
+public class UNDPanel : MonoBehaviour {
+    
+    /// <summary>
+    /// Each panel is hidden and centred at Awake. States activate panels as they enter.
+    /// </summary>
+    void Awake ()
+    {
+        gameObject.SetActive(false);
+        GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
+    }
+
+    void Update () {
+    
+    }
+}
