@@ -17,7 +17,7 @@ public class PanelCommon : MonoBehaviour {
     
     void Start ()
     {
-      
+        UpdateInterface();
     }
     
     void Update ()

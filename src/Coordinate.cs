@@ -1,0 +1,16 @@
+/// <summary>
+/// A GPS position in degrees.
+/// </summary>
+public class Coordinate
+{
+	public double lat;
+	public double lng;
+
+	/// <summary>
+	/// Unity reports 0,0 until the device has a fix, so that position counts as no position.
+	/// </summary>
+	public bool IsValid()
+	{
+		return lat != 0 || lng != 0;
+	}
+}

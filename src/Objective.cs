@@ -1,0 +1,9 @@
+/// <summary>
+/// One place to hunt: its number is the index of its piece button.
+/// </summary>
+public class Objective
+{
+	public Coordinate coordinate;
+	public int number;
+	public bool found;
+}
