@@ -282,7 +282,7 @@ public class UNDStateAR : UNDState
             JsonData datas = JsonMapper.ToObject(jsonString);
 
             int i = 0;
-            foreach(Objective obj in objectives) {
+            foreach(Objective obj in new List<Objective>(objectives)) {
                 if(!obj.found) {
                     Coordinate crd = new Coordinate();
                     crd.lat = (double)datas["Coordinates"][i]["lat"];
