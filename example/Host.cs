@@ -310,6 +310,8 @@ public static class Host
 				screen.Append("  " + go.name + " (toggle): " + (toggle.isOn ? "on" : "off") + "\n");
 			if (dropdown)
 				screen.Append("  " + go.name + " (pick 0-" + (dropdown.options.Count - 1) + "): " + string.Join(" | ", dropdown.options.Select(o => o.text)) + "\n");
+			if (go.GetComponent<UNDPanel>())
+				screen.Append("  " + go.name + "\n");
 			if (go.transform.localEulerAngles.y != 0)
 				screen.Append("  " + go.name + " turned to " + Math.Round(go.transform.localEulerAngles.y) + "°\n");
 			if (go.GetComponent<Button>() && !(collider && !collider.enabled) || toggle)

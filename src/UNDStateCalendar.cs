@@ -66,7 +66,7 @@ public class UNDStateCalendar : UNDState
 
         //Clean the jsonstring and split value 
         string json = www.text.Substring(1, www.text.Length - 2);
-        string[] parts = json.Split(',');
+        string[] parts = json.Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries);
         //Loop for each day
         for (int i = 0; i <= nbDaysUntilNow; i++)
         {

@@ -95,7 +95,7 @@ public class UNDStateWinningTrio : UNDState
         	// Only the uppercase reply "OK" moves on. Any other body shows no message.
         	if(www.text == "OK")
         	{
-        		UNDGlobals.ShowAlert(UNDGlobals.STR_TRIO_OK, GoToPromotion);
+        		UNDGlobals.ShowAlert(UNDGlobals.STR_TRIO_OK, GoToConfirmation);
         	}
         }
     }

@@ -52,6 +52,22 @@ public abstract class GameTest
 			Host.Do(command);
 	}
 
+	/// <summary>An order registered through the form as an existing customer, with the prize it won.</summary>
+	protected void Order(string prize)
+	{
+		Do("gps 47.2184 -1.5536", "tap OK", "tap ClickExistingCustomer", "type inputClientNumber C" + Guid.NewGuid(), "pick dropdownDrives 1", "tap toggleConditions", "tap ClickPlay");
+		DataManager.SetPrize(prize);
+	}
+
+	protected void StartHunt(bool customer)
+	{
+		if (customer)
+			Order("");
+		else
+			Do("gps 47.2184 -1.5536", "tap OK", "tap ClickNotCustomer");
+		Do("tap button1", "tap button2", "wait 2.5", "tap Santa", "wait 4");
+	}
+
 	protected string State { get { return manager.GetState().stateName; } }
 	protected string Screen { get { return Host.Look(); } }
 }

@@ -7,16 +7,6 @@ public class HuntTests : GameTest
 {
 	static readonly string penguin = "Penguin" + Math.Min(DateTime.Now.Day, 24);
 
-	void StartHunt(bool customer)
-	{
-		Do("gps 47.2184 -1.5536", "tap OK");
-		if (customer)
-			Do("tap ClickExistingCustomer", "type inputClientNumber C" + Guid.NewGuid(), "pick dropdownDrives 1", "tap toggleConditions", "tap ClickPlay");
-		else
-			Do("tap ClickNotCustomer");
-		Do("tap button1", "tap button2", "wait 2.5", "tap Santa", "wait 4");
-	}
-
 	/// <summary>Walks to 22 m of the selected objective, waits for the penguin and taps it.</summary>
 	void CatchOne()
 	{
