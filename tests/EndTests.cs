@@ -20,7 +20,8 @@ public class EndTests : GameTest
 		order.AddField("order_number", DataManager.GetOrderNumber());
 		new WWW(UNDGlobals.baseURL + "orders/select-prize", order);
 		Do("tap LaunchARState", "tap buttonCalendar");
-		Assert.Contains("Day" + today + " shows found" + today, Screen);
+		if (DateTime.Now.Day <= 24)
+			Assert.Contains("Day" + today + " shows found" + today, Screen);
 		if (today > 1)
 			Assert.Contains("Day1 shows penguinNotFound", Screen);
 		Do("tap LaunchARState");

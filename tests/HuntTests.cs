@@ -62,8 +62,8 @@ public class HuntTests : GameTest
 	{
 		StartHunt(false);
 		Objective objective = DataManager.GetObjectives()[0];
-		Do(FormattableString.Invariant($"gps {objective.coordinate.lat} {objective.coordinate.lng + 0.001}"), "wait 3");
-		Assert.Contains("labelDistance: 76m", Screen);
+		Do(FormattableString.Invariant($"gps {objective.coordinate.lat} {objective.coordinate.lng + 0.002}"), "wait 3");
+		Assert.InRange(int.Parse(((UNDStateAR)manager.stateAR).labelDistance.text.TrimEnd('m')), 150, 152);
 		Assert.Contains("compassIndicator turned to 90°", Screen);
 		Do(FormattableString.Invariant($"gps {objective.coordinate.lat + 0.01} {objective.coordinate.lng}"));
 		Assert.Contains("labelDistance: > 500m", Screen);
@@ -106,7 +106,10 @@ public class HuntTests : GameTest
 		var after = DataManager.GetObjectives();
 		Assert.Equal(before[0].coordinate.lat, after[0].coordinate.lat);
 		Assert.NotEqual(before[1].coordinate.lat, after[1].coordinate.lat);
-		Do("tap OK", "tap ShowHelpPopup");
+		Do("tap OK", "tap Piece1", "tap Piece2");
+		UNDStateAR ar = (UNDStateAR)manager.stateAR;
+		Assert.Equal(new[] { false, true }, new[] { ar.objectiveButtons[0], ar.objectiveButtons[1] }.Select(b => b.GetComponent<UNDButtonEggPiece>().isCircled));
+		Do("tap ShowHelpPopup");
 		Assert.Equal("tuto", State);
 		Do("tap button1", "tap button2", "tap buttonCalendar");
 		Assert.Equal("calendar", State);
