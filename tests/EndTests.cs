@@ -4,8 +4,6 @@ using Xunit;
 
 public class EndTests : GameTest
 {
-	static readonly int today = Math.Min(DateTime.Now.Day, 24);
-
 	[Fact]
 	public void CalendarShowsTheDaysCaughtFoundAndTheOthersNot()
 	{

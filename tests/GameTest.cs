@@ -16,6 +16,8 @@ using Xunit;
 public abstract class GameTest
 {
 	static readonly string url = StartServer();
+	/// <summary>The day of the penguin to catch, as UNDStateAR.GetCollectibleId picks it (1 to 24).</summary>
+	protected static readonly int today = Math.Min(DateTime.Now.Day, 24);
 	protected readonly List<string> output = new List<string>();
 	protected UNDStateManager manager;
 

@@ -5,7 +5,7 @@ using Xunit;
 
 public class HuntTests : GameTest
 {
-	static readonly string penguin = "Penguin" + Math.Min(DateTime.Now.Day, 24);
+	static readonly string penguin = "Penguin" + today;
 
 	/// <summary>Walks to 22 m of the selected objective, waits for the penguin and taps it.</summary>
 	void CatchOne()

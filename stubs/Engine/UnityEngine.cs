@@ -53,7 +53,7 @@ namespace UnityEngine
 			c.gameObject = this;
 			c.name = name;
 			components.Add(c);
-			if (Scene.loaded && transform != null && activeInHierarchy) Scene.Wake(this);
+			if (transform != null) Scene.Wake(this);
 			return c;
 		}
 
