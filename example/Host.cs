@@ -169,7 +169,8 @@ public static class Host
 
 	/// <summary>
 	/// Sets every empty public field as the inspector would: a shared object by its field name, else
-	/// a new object under parent, or a blank asset, named after the field.
+	/// a new object under parent, or a blank asset, named after the field; a game class marked
+	/// [System.Serializable] gets a new instance, as the loaded scene holds one.
 	/// </summary>
 	static void Fill(Component component, GameObject parent)
 	{
@@ -184,6 +185,11 @@ public static class Host
 				UnityEngine.Object asset = (UnityEngine.Object)Activator.CreateInstance(type);
 				asset.name = field.Name;
 				field.SetValue(component, asset);
+				continue;
+			}
+			if (type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly == typeof(UNDState).Assembly)
+			{
+				field.SetValue(component, Activator.CreateInstance(type));
 				continue;
 			}
 			if (!shared.TryGetValue(field.Name, out go))

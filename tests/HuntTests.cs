@@ -95,6 +95,20 @@ public class HuntTests : GameTest
 	}
 
 	[Fact]
+	public void RelaunchWithEveryPieceFoundLetsThePenguinOfTheDayGiveThePrize()
+	{
+		StartHunt(true);
+		var objectives = DataManager.GetObjectives();
+		objectives.ForEach(o => o.found = true);
+		DataManager.SetObjectives(objectives);
+		Launch();
+		Do("wait 2", "tap " + penguin, "wait 4.5");
+		Assert.Contains(DataManager.GetPrize(), new[] { "LOST", "CHECK75" });
+		Do("tap buttonNext");
+		Assert.Equal("endgame", State);
+	}
+
+	[Fact]
 	public void HuntMovesThePenguinsOpensHelpAndCalendarAndQuits()
 	{
 		StartHunt(true);

@@ -1,5 +1,6 @@
 // Stand-in for the game's server (the API under /api/v2/ that UNDGlobals.baseURL names): a small
-// HTTP server on 127.0.0.1 that answers the game's calls from the request, with its state in memory.
+// HTTP server on 127.0.0.1 that answers the game's calls from the request, with its state in memory,
+// kept in server.json between runs when started as a program.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -8,6 +9,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Text.Json;
 using System.Threading;
 using System.Web;
 
@@ -32,9 +34,18 @@ public static class GameServer
 	static readonly Dictionary<string, Order> orders = new Dictionary<string, Order>();
 	static readonly Dictionary<string, HashSet<DateTime>> caught = new Dictionary<string, HashSet<DateTime>>();
 	static readonly Random random = new Random();
+	static readonly JsonSerializerOptions json = new JsonSerializerOptions { IncludeFields = true };
+	static string store;
 
 	static void Main(string[] args)
 	{
+		store = "server.json";
+		if (File.Exists(store))
+		{
+			var saved = JsonSerializer.Deserialize<(Dictionary<string, Order>, Dictionary<string, HashSet<DateTime>>)>(File.ReadAllText(store), json);
+			foreach (var pair in saved.Item1) orders[pair.Key] = pair.Value;
+			foreach (var pair in saved.Item2) caught[pair.Key] = pair.Value;
+		}
 		Start(args.Length > 0 ? int.Parse(args[0]) : 3021);
 		Thread.Sleep(Timeout.Infinite);
 	}
@@ -66,7 +77,11 @@ public static class GameServer
 		int status = 200;
 		string answer;
 		lock (orders)
+		{
 			answer = Answer(request.HttpMethod + " " + path, request.QueryString, HttpUtility.ParseQueryString(body), ref status);
+			if (store != null)
+				File.WriteAllText(store, JsonSerializer.Serialize((orders, caught), json));
+		}
 		Console.WriteLine(request.HttpMethod + " " + request.Url.PathAndQuery + " -> " + status + " " + answer);
 		byte[] bytes = Encoding.UTF8.GetBytes(answer);
 		context.Response.StatusCode = status;
