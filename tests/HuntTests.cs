@@ -16,6 +16,13 @@ public class HuntTests : GameTest
 		Do("tap OK", "wait 3.5", "tap " + penguin, "wait 1.5");
 	}
 
+	void PrizeWonAndNextLeadsToTheEndScreen()
+	{
+		Assert.Contains(DataManager.GetPrize(), new[] { "LOST", "CHECK75" });
+		Do("tap buttonNext");
+		Assert.Equal("endgame", State);
+	}
+
 	[Fact]
 	public void CustomerHuntCatchesEveryPenguinWinsAPrizeAndReachesTheEndScreen()
 	{
@@ -37,9 +44,7 @@ public class HuntTests : GameTest
 		}
 		CatchOne();
 		Do("wait 3");
-		Assert.Contains(DataManager.GetPrize(), new[] { "LOST", "CHECK75" });
-		Do("tap buttonNext");
-		Assert.Equal("endgame", State);
+		PrizeWonAndNextLeadsToTheEndScreen();
 	}
 
 	[Fact]
@@ -103,9 +108,7 @@ public class HuntTests : GameTest
 		DataManager.SetObjectives(objectives);
 		Launch();
 		Do("wait 2", "tap " + penguin, "wait 4.5");
-		Assert.Contains(DataManager.GetPrize(), new[] { "LOST", "CHECK75" });
-		Do("tap buttonNext");
-		Assert.Equal("endgame", State);
+		PrizeWonAndNextLeadsToTheEndScreen();
 	}
 
 	[Fact]
