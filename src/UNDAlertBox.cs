@@ -44,11 +44,13 @@ public class UNDAlertBox : MonoBehaviour
 
     public void ClickClose()
     {
-        // The alert is hidden before the callback runs, and the callback runs at most once.
+        // The alert is hidden before the callback runs, and the callback runs at most once. It is
+        // cleared before it runs, so a callback that shows another alert keeps that alert's callback.
         HideAlert();
-        if (callbackClose != null)
-            callbackClose();
+        Callback callback = callbackClose;
         callbackClose = null;
+        if (callback != null)
+            callback();
     }
 
     public delegate void Callback();

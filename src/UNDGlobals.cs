@@ -210,8 +210,8 @@ public class UNDGlobals {
         double longDistance = (coordA.lng - coordB.lng) * latitudeLength / 360.0;
         if (longDistance < 0) longDistance = -longDistance;
 
-        // Uses 37000000 / 360 ≈ 102778 m per degree of latitude.
-        double latDistance = (37000000.0 * (coordA.lat - coordB.lat)) / 360.0;
+        // Uses 40000000 / 360 ≈ 111111 m per degree of latitude.
+        double latDistance = (40000000.0 * (coordA.lat - coordB.lat)) / 360.0;
 
         double resultDistance = Math.Sqrt(Math.Pow(longDistance, 2) + Math.Pow(latDistance, 2));
 

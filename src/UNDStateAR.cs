@@ -247,7 +247,7 @@ public class UNDStateAR : UNDState
     IEnumerator GetRandomCoordinates(bool refresh=false) {
         Coordinate myCoords = UNDGlobals.GetPosition();
 
-        string url = UNDGlobals.baseURL + "geo/random-coords?lat="+myCoords.lat+"&lng="+myCoords.lng;
+        string url = UNDGlobals.baseURL + "geo/random-coords?lat="+myCoords.lat.ToString(System.Globalization.CultureInfo.InvariantCulture)+"&lng="+myCoords.lng.ToString(System.Globalization.CultureInfo.InvariantCulture);
         WWW www = new WWW(url);
         yield return www;
 

@@ -54,6 +54,8 @@ public class UNDStateCustomerOrNot : UNDState
     }
 
     public void ClickFlyer() {
+        // A camera switch-off still waiting from Enter must not turn the flyer camera off.
+        StopAllCoroutines();
         StartCoroutine(EnableCamera());
         UNDStateManager manager = UNDState.GetStateManager();
         manager.SwitchState(manager.stateFlyer);

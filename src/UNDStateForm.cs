@@ -175,7 +175,7 @@ public class UNDStateForm : UNDState
 		{
 			UNDGlobals.ShowAlert(UNDGlobals.STR_NO_LOCATION_FOR_DRIVES);
 		}
-		string url = UNDGlobals.baseURL + "drives/nearest" + "?lat=" + myCoords.lat + "&lng=" + myCoords.lng;
+		string url = UNDGlobals.baseURL + "drives/nearest" + "?lat=" + myCoords.lat.ToString(System.Globalization.CultureInfo.InvariantCulture) + "&lng=" + myCoords.lng.ToString(System.Globalization.CultureInfo.InvariantCulture);
 		WWW www = new WWW(url);
 		yield return www;
 		if (www.error == null || www.error == string.Empty)

@@ -79,11 +79,15 @@ public class UNDStateManager : MonoBehaviour
 			currentState.Leave();
 		}
 
-		// currentState is set only after Enter, so GetState() still returns the previous state
-		// during Enter.
+		// No state is current during Enter, so a state whose Enter switches to another one (as a
+		// missing order number sends to the form) is not left twice, and that one stays current.
+		currentState = null;
 		state.Enter();
 
-		currentState = state;
+		if(!currentState)
+		{
+			currentState = state;
+		}
 	}
 
 	public bool CanSkipTuto()

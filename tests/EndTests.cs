@@ -85,5 +85,10 @@ public class EndTests : GameTest
 		Do("tap OK");
 		Assert.Equal("customerornot", State);
 		Assert.Null(DataManager.GetOrderNumber());
+
+		manager.SwitchState(manager.stateConfirmation);
+		Assert.Equal("form", State);
+		Do("tap ClickClose");
+		Assert.DoesNotContain("inputClientNumber", Screen);
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -34,6 +35,7 @@ public abstract class GameTest
 	protected GameTest()
 	{
 		UNDGlobals.baseURL = url;
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
 		Debug.output = output.Add;
 		Input.location.lastData = new LocationInfo();

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -26,6 +27,7 @@ public class HuntTests : GameTest
 	[Fact]
 	public void CustomerHuntCatchesEveryPenguinWinsAPrizeAndReachesTheEndScreen()
 	{
+		CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
 		StartHunt(true);
 		Assert.Equal("ar", State);
 		Assert.Contains("Sound: santa", output);

@@ -55,6 +55,16 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
+	public void AnAlertShownFromTheCloseOfAnotherRunsItsOwnCallback()
+	{
+		bool closed = false;
+		Do("tap OK");
+		UNDGlobals.ShowAlert("A", delegate { UNDGlobals.ShowAlert("B", delegate { closed = true; }); });
+		Do("tap OK", "tap OK");
+		Assert.True(closed);
+	}
+
+	[Fact]
 	public void TutorialShowsTwoPagesThenTheHunt()
 	{
 		Do("tap ClickNotCustomer");

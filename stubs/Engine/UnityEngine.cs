@@ -116,6 +116,7 @@ namespace UnityEngine
 		internal bool awoken, started;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Scene.StartCoroutine(this, routine); }
+		public void StopAllCoroutines() { Scene.routines.RemoveAll(c => c.owner == this); }
 		public void Invoke(string methodName, float time) { Scene.invokes.Add(new Scene.Invocation { owner = this, method = methodName, at = Scene.clock + time }); }
 		public void CancelInvoke() { Scene.invokes.RemoveAll(i => i.owner == this); }
 		public void CancelInvoke(string methodName) { Scene.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
