@@ -71,21 +71,21 @@ public class UNDStateCalendar : UNDState
         for (int i = 0; i <= nbDaysUntilNow; i++)
         {
             //Find the penguin depending on the index
-            GameObject ppwg = arrPenguins[i];
-            Image imgGameObject = ppwg.GetComponent<Image>();
-            imgGameObject.sprite = penguinNotFound;
+            GameObject penguin = arrPenguins[i];
+            Image penguinImage = penguin.GetComponent<Image>();
+            penguinImage.sprite = penguinNotFound;
 
             for (int j = 0; j < parts.Length; j++)
             {
-                int flagPenguin = System.Convert.ToInt32(parts[j]) - 1;
+                int foundPenguin = System.Convert.ToInt32(parts[j]) - 1;
                 //We found the one we wanted
-                if (flagPenguin == i)
+                if (foundPenguin == i)
                 {
                     //set the penguin we found
-                    imgGameObject.sprite = penguinsFound[i];
+                    penguinImage.sprite = penguinsFound[i];
                 }
             }
-            GameObject dateText = GameObject.Find("Text" + ppwg.name);
+            GameObject dateText = GameObject.Find("Text" + penguin.name);
             dateText.GetComponent<Text>().text = string.Empty;
         }
     }

@@ -46,7 +46,7 @@ public class UNDStateConfirmation : UNDState
         {
             UNDGlobals.ShowAlert(UNDGlobals.STR_ENTER_CODE);
         } else if (inputCode.text.ToUpper() == "ETE") {
-            UNDGlobals.ShowAlert("Merci d'avoir joué !", GoBackToFirstForm);
+            UNDGlobals.ShowAlert("Merci d'avoir joué !", GoBackToFirstState);
 
             StartCoroutine(SendConfirmationToServer());
         } else
@@ -69,7 +69,7 @@ public class UNDStateConfirmation : UNDState
 
     }
 
-    void GoBackToFirstForm() {
+    void GoBackToFirstState() {
         DataManager.DeleteAll();
         UNDStateManager manager = UNDState.GetStateManager();
         manager.SwitchState(manager.stateCustomerOrNot);

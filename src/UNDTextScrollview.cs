@@ -10,8 +10,8 @@ public class UNDTextScrollview : MonoBehaviour {
     void Update () {
 		// Every frame this forces a 5-unit horizontal inset on both sides and keeps the vertical
 		// offsets.
-		RectTransform or = this.GetComponent<RectTransform>();
-        or.offsetMin = new Vector2(5, or.offsetMin.y);
-		or.offsetMax = new Vector2(-5, or.offsetMax.y);
+		RectTransform rect = this.GetComponent<RectTransform>();
+        rect.offsetMin = new Vector2(5, rect.offsetMin.y);
+		rect.offsetMax = new Vector2(-5, rect.offsetMax.y);
 	}
 }
