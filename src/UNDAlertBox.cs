@@ -32,7 +32,7 @@ public class UNDAlertBox : MonoBehaviour
         // The label is reset on every show, so SetButtonText must come after ShowAlert.
         OkButton.text = "Ok";
         callbackClose = callback;
-        GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
+        GetComponent<RectTransform>().localPosition = Vector3.zero;
         if (message)
             message.text = newText;
     }

@@ -10,7 +10,7 @@ public class UNDPanel : MonoBehaviour {
     void Awake ()
     {
         gameObject.SetActive(false);
-        GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
+        GetComponent<RectTransform>().localPosition = Vector3.zero;
     }
 
     void Update () {
