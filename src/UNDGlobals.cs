@@ -127,9 +127,8 @@ public class UNDGlobals {
 
 	// Converts degrees into radians
 	private static float Deg2rad(float deg) {
-		double pi = Mathf.PI;
 		// Result is a float, e.g. 180 gives about 3.1415927.
-		return	(float)(deg * (pi / 180.0));	
+		return	(float)(deg * (Mathf.PI / 180.0));	
 	}
 
 	// Returns the m/deg lat/lng at the given latitude

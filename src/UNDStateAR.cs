@@ -240,8 +240,7 @@ public class UNDStateAR : UNDState
         // Remember we are playing this mission: this GUI can be kill, and player resume the game later
         Button objectiveButton = objectiveButtons[selected.number];
         objectiveButton.GetComponent<UNDButtonEggPiece>().MarkAsFound();
-        Objective selectedObjective = objectives[selected.number];
-        selectedObjective.found = true;
+        objectives[selected.number].found = true;
     }
 
     IEnumerator GetRandomCoordinates(bool refresh=false) {
@@ -306,8 +305,7 @@ public class UNDStateAR : UNDState
 
     private void CheckDistanceFromCurrentObjective()
     {
-		int currDistance = currentDistance;
-        if (currDistance < 50 && currDistance > 0) {
+        if (currentDistance < 50 && currentDistance > 0) {
 			UNDGlobals.ShowAlert(UNDGlobals.STR_COLLECTIBLE_NEAR, StartScanning);
         } else {
             StopScanning();
@@ -319,25 +317,19 @@ public class UNDStateAR : UNDState
     //####################################################################
 
     private void UpdateCompass() {
-        Quaternion rotationHeading = Quaternion.AngleAxis(Input.compass.trueHeading, Vector3.zero);
-
         Coordinate pos = new Coordinate();
         pos.lat = Input.location.lastData.latitude;
         pos.lng = Input.location.lastData.longitude;
-
-        Coordinate refLatOffset = new Coordinate();
-        refLatOffset.lat = Input.location.lastData.latitude + 1;
-        refLatOffset.lng = Input.location.lastData.longitude;
 
         Coordinate objective = new Coordinate();
         objective.lat = objectiveLat;
         objective.lng = objectiveLng;
 
         float distBetweenPoints = UNDGlobals.GetDistanceBetween2Coords(pos, objective);
-        double rotationLat = UNDGlobals.AngleFromCoordinate(pos, objective);
+        double bearingToObjective = UNDGlobals.AngleFromCoordinate(pos, objective);
         currentDistance = (int)System.Math.Round(distBetweenPoints * 1000, 0);
 
-        float finalRotation = (float)(180 - Input.compass.trueHeading + rotationLat);
+        float finalRotation = (float)(180 - Input.compass.trueHeading + bearingToObjective);
         if (finalRotation > 360) {
             finalRotation = finalRotation - 360;
         }
@@ -405,9 +397,9 @@ public class UNDStateAR : UNDState
 
      //Collectible spawn when you come at the location
     public void MakeCollectibleAppear() {
-		GameObject gameCamera = GameObject.FindGameObjectWithTag ("GameCamera");
+		GameObject gameCameraObject = GameObject.FindGameObjectWithTag ("GameCamera");
 
-		UNDCamera cameraScript = gameCamera.GetComponent<UNDCamera> ();
+		UNDCamera cameraScript = gameCameraObject.GetComponent<UNDCamera> ();
 		cameraScript.ResetRotation ();
 
         Input.gyro.enabled = false;
@@ -510,8 +502,8 @@ public class UNDStateAR : UNDState
         foreach (Objective objective in objectives) {
             if (!objective.found) {
                 Button btn = objectiveButtons[objective.number];
-                UNDButtonEggPiece egg = btn.GetComponent<UNDButtonEggPiece>();
-                ClickOnObjectiveButton(egg);
+                UNDButtonEggPiece eggPiece = btn.GetComponent<UNDButtonEggPiece>();
+                ClickOnObjectiveButton(eggPiece);
                 return;
             }
         }
@@ -586,13 +578,13 @@ public class UNDStateAR : UNDState
         }
 
         GameObject gameCameraObject = GameObject.FindGameObjectWithTag ("GameCamera");
-        UNDCamera gameCamera = gameCameraObject.GetComponent<UNDCamera> ();
+        UNDCamera cameraScript = gameCameraObject.GetComponent<UNDCamera> ();
 
         // reset camera rotation
-        gameCamera.ResetRotation ();
+        cameraScript.ResetRotation ();
 
         // animate santa
-        santa.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
+        santa.transform.localPosition = Vector3.zero;
         santa.GetComponent<Animator>().SetInteger("animation_santa", 1);
 
         // show santa's speech

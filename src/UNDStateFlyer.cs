@@ -130,9 +130,6 @@ public class UNDStateFlyer : UNDState
 
     public void GoToPanel(Collider collider)
     {       
-        string title = "";
-        string desc = "";
-
         // Taps on tracked objects are ignored while a panel is open, so only one panel shows at a
         // time.
         if (infoPanel.activeInHierarchy)

@@ -88,7 +88,6 @@ public class UNDStateForm : UNDState
 		// null and the check below fails.
 		Drive selectedDrive = GetDriveFromName(dropdownDrives.captionText.text);
 		String orderNumber = "";
-		String error = "";
 
 		// The rules are at least three characters of client number, a matched drive and the rules
 		// accepted. Otherwise only an alert is shown and nothing is sent.
@@ -131,9 +130,8 @@ public class UNDStateForm : UNDState
 				yield return www;
 				if (www.error != null && www.error != string.Empty)
 				{
-					error = www.error;
 					UNDGlobals.ShowAlert(UNDGlobals.STR_CONNEXION_ERROR);
-					Debug.Log(error);
+					Debug.Log(www.error);
 				}
 				else
 				{

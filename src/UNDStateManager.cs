@@ -93,11 +93,11 @@ public class UNDStateManager : MonoBehaviour
 	public bool CanSkipTuto()
 	{
 		// A missing key reads as 0, which means false.
-		return PlayerPrefs.GetInt("SkipTuto") == 1 ? true : false;
+		return PlayerPrefs.GetInt("SkipTuto") == 1;
 	}
 
 	public bool CanSkipForm()
 	{
-		return PlayerPrefs.GetInt("SkipForm") == 1 ? true : false;
+		return PlayerPrefs.GetInt("SkipForm") == 1;
 	}
 }

@@ -174,19 +174,6 @@ namespace UnityEngine
 		}
 	}
 
-	public struct Quaternion
-	{
-		public float x, y, z, w;
-
-		public static Quaternion AngleAxis(float angle, Vector3 axis)
-		{
-			float m = axis.magnitude, half = angle * Mathf.Deg2Rad / 2;
-			if (m == 0) return new Quaternion { w = 1 };
-			Vector3 v = axis * (Mathf.Sin(half) / m);
-			return new Quaternion { x = v.x, y = v.y, z = v.z, w = Mathf.Cos(half) };
-		}
-	}
-
 	public static class Mathf
 	{
 		public const float PI = (float)Math.PI;
