@@ -13,4 +13,12 @@ public class Coordinate
 	{
 		return lat != 0 || lng != 0;
 	}
+
+	/// <summary>
+	/// "lat=…&amp;lng=…" for the server's URLs, with a decimal point whatever the device's language.
+	/// </summary>
+	public string ToQuery()
+	{
+		return "lat=" + lat.ToString(System.Globalization.CultureInfo.InvariantCulture) + "&lng=" + lng.ToString(System.Globalization.CultureInfo.InvariantCulture);
+	}
 }

@@ -246,7 +246,7 @@ public class UNDStateAR : UNDState
     IEnumerator GetRandomCoordinates(bool refresh=false) {
         Coordinate myCoords = UNDGlobals.GetPosition();
 
-        string url = UNDGlobals.baseURL + "geo/random-coords?lat="+myCoords.lat.ToString(System.Globalization.CultureInfo.InvariantCulture)+"&lng="+myCoords.lng.ToString(System.Globalization.CultureInfo.InvariantCulture);
+        string url = UNDGlobals.baseURL + "geo/random-coords?"+myCoords.ToQuery();
         WWW www = new WWW(url);
         yield return www;
 

@@ -173,7 +173,7 @@ public class UNDStateForm : UNDState
 		{
 			UNDGlobals.ShowAlert(UNDGlobals.STR_NO_LOCATION_FOR_DRIVES);
 		}
-		string url = UNDGlobals.baseURL + "drives/nearest" + "?lat=" + myCoords.lat.ToString(System.Globalization.CultureInfo.InvariantCulture) + "&lng=" + myCoords.lng.ToString(System.Globalization.CultureInfo.InvariantCulture);
+		string url = UNDGlobals.baseURL + "drives/nearest" + "?" + myCoords.ToQuery();
 		WWW www = new WWW(url);
 		yield return www;
 		if (www.error == null || www.error == string.Empty)
